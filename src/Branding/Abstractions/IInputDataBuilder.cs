@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace AutomationManager.Common.Branding.Abstractions
+{
+    public interface IInputDataBuilder
+    {
+        void AddDataContent();
+
+        List<InputContent> GetInputData();
+    }
+}

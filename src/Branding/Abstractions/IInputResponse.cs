@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace AutomationManager.Common.Branding.Abstractions
+{
+    public interface IInputResponse
+    {
+        Guid Id { get; }
+        List<string> Values { get; }
+    }
+}

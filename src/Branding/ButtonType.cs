@@ -1,0 +1,11 @@
+namespace AutomationManager.Common.Branding
+{
+    public enum ButtonType
+    {
+        Confirmation = 1,
+        Continuation,
+        Rejection,
+        Retry,
+        Extra
+    }
+}

@@ -1,0 +1,10 @@
+namespace AutomationManager.Common.Branding
+{
+    public enum InputType
+    {
+        ComboBox,
+        CheckBox,
+        RadioButton,
+        DateTimePicker
+    }
+}

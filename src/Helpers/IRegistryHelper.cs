@@ -1,0 +1,11 @@
+using System;
+
+namespace AutomationManager.Common.Helpers
+{
+    public interface IRegistryHelper
+    {
+        string GetStringValue(Version version, string name);
+
+        bool IsVersionInstalled(Version version);
+    }
+}
