@@ -1,0 +1,9 @@
+using System;
+
+namespace AutomationManager.Common.Branding
+{
+    [Serializable]
+    public class ButtonData
+    {
+    }
+}

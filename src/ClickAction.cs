@@ -1,0 +1,11 @@
+namespace AutomationManager.Common
+{
+    public enum ClickAction
+    {
+        Confirm = 1,
+        Continue,
+        Reject,
+        Retry,
+        Extra
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace AutomationManager.Common.Native
+{
+    public class NativeException : Exception
+    {
+        public NativeException(string message) : base(message)
+        {
+        }
+    }
+}
