@@ -40,7 +40,7 @@ namespace AutomationManager.Common.Extensions
         /// <returns></returns>
         public static T FromXElement<T>(this XElement xElement)
         {
-            using (MemoryStream memoryStream = new MemoryStream(Encoding.ASCII.GetBytes(xElement.ToString())))
+            using (MemoryStream memoryStream = new MemoryStream(Encoding.UTF8.GetBytes(xElement.ToString())))
             {
                 var xmlSerializer = new DataContractSerializer(typeof(T));
                 return (T)xmlSerializer.ReadObject(memoryStream);

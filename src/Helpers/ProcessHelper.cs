@@ -149,13 +149,11 @@ namespace AutomationManager.Common.Helpers
         {
             var process = new Process();
             process.StartInfo.FileName = "taskkill.exe";
-            // Without withChildren there is no /F, so taskkill asks the process to close instead
-            // of terminating it. The call blocks until taskkill exits, and its exit code is never
-            // checked.
-            process.StartInfo.Arguments = "/PID " + pid;
+            // The call blocks until taskkill exits, and its exit code is never checked.
+            process.StartInfo.Arguments = "/PID " + pid + " /F";
             if (withChildren)
             {
-                process.StartInfo.Arguments += " /T /F";
+                process.StartInfo.Arguments += " /T";
             }
             process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             process.Start();

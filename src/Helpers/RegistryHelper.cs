@@ -53,7 +53,7 @@ namespace AutomationManager.Common.Helpers
             RegistryKey amKey = Registry.LocalMachine.OpenSubKey(Path.Combine(AMRegistryPath, version.ToString(4)));
             if (amKey == null)
             {
-                _log.InfoFormat("Automation Manager with specific version: {0} is not in registry {1}", AMRegistryPath, version.ToString());
+                _log.InfoFormat("Automation Manager with specific version: {0} is not in registry {1}", version.ToString(), AMRegistryPath);
                 return false;
             }
 

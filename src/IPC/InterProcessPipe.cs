@@ -316,10 +316,7 @@ namespace AutomationManager.Common.IPC
                     Task<int> readTask = Pipe.ReadAsync(buffer, 0, buffer.Length, cancelToken.Token);
                     try
                     {
-                        // Cancellation surfaces as AggregateException rather than
-                        // OperationCanceledException, so a timeout may not be caught here and can
-                        // propagate to the caller.
-                        int justRead = readTask.Result; // will block until completed or timed out.
+                        int justRead = readTask.GetAwaiter().GetResult(); // will block until completed or timed out.
                         // A zero-byte read means the other end closed the pipe. The pipe is
                         // disposed and ObjectDisposedException is thrown.
                         if (justRead == 0)
