@@ -130,9 +130,10 @@ namespace AutomationManager.Common.Helpers
 
                 tokenElevationType = (NativeConstants.TokenElevationType)Marshal.ReadInt32(elevationTypePtr);
 
-                // Only TokenElevationTypeFull counts as elevated. Default, meaning no split token
-                // such as the built-in administrator or a standard user, returns false here.
-                bool isProcessAdmnin = tokenElevationType == NativeConstants.TokenElevationType.TokenElevationTypeFull;
+                // Full counts as elevated. Default means no split token (the built-in administrator,
+                // an admin without a split token, or a standard user), so the admin role decides.
+                bool isProcessAdmnin = tokenElevationType == NativeConstants.TokenElevationType.TokenElevationTypeFull ||
+                                       (tokenElevationType == NativeConstants.TokenElevationType.TokenElevationTypeDefault && IsProcessElevatedForUacDisabled());
 
                 return isProcessAdmnin;
             }

@@ -22,7 +22,7 @@ namespace AutomationManager.Common.Helpers
 
                 if (ProcessHelper.IsCurrentUserAdmin())
                 {
-                    task.Principal.LogonType = Microsoft.Win32.TaskScheduler.TaskLogonType.InteractiveToken;
+                    task.Principal.LogonType = Microsoft.Win32.TaskScheduler.TaskLogonType.ServiceAccount;
                     task.Principal.UserId = @"System";
                 }
                 taskService.RootFolder.RegisterTaskDefinition(data.TaskName, task);
