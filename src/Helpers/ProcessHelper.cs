@@ -44,6 +44,7 @@ namespace AutomationManager.Common.Helpers
             {
                 linkedToken = Marshal.ReadIntPtr(tokenInfo);
             }
+            Marshal.FreeHGlobal(tokenInfo);
 
             // Now, get a dup'ed copy of the elevated process token.
             IntPtr dupedToken;
@@ -147,17 +148,19 @@ namespace AutomationManager.Common.Helpers
         /// </remarks>
         public static void KillProcess(int pid, bool withChildren)
         {
-            var process = new Process();
-            process.StartInfo.FileName = "taskkill.exe";
-            // The call blocks until taskkill exits, and its exit code is never checked.
-            process.StartInfo.Arguments = "/PID " + pid + " /F";
-            if (withChildren)
+            using (var process = new Process())
             {
-                process.StartInfo.Arguments += " /T";
+                process.StartInfo.FileName = "taskkill.exe";
+                // The call blocks until taskkill exits, and its exit code is never checked.
+                process.StartInfo.Arguments = "/PID " + pid + " /F";
+                if (withChildren)
+                {
+                    process.StartInfo.Arguments += " /T";
+                }
+                process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                process.Start();
+                process.WaitForExit();
             }
-            process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            process.Start();
-            process.WaitForExit();
         }
 
         /// <summary>

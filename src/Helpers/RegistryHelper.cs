@@ -19,13 +19,15 @@ namespace AutomationManager.Common.Helpers
         public string GetStringValue(Version version, string name)
         {
             // ToString(4) needs all four version parts; a Version built from two parts (e.g. 1.2)
-            // throws ArgumentException. The opened key is never disposed.
+            // throws ArgumentException.
             RegistryKey key = Registry.LocalMachine.OpenSubKey(Path.Combine(AMRegistryPath, version.ToString(4)));
             if (key == null)
             {
                 return null;
             }
-            return key.GetValue(name) as string;
+            string value = key.GetValue(name) as string;
+            key.Close();
+            return value;
 
         }
         public void RemoveVersionFromRegistry(Version version)
@@ -58,6 +60,7 @@ namespace AutomationManager.Common.Helpers
             }
 
             string executablePath = amKey.GetValue(Keys.ExecutablePathKey) as string;
+            amKey.Close();
             if (string.IsNullOrWhiteSpace(executablePath))
             {
                 _log.ErrorFormat("Automation Manager with specific version: {0} doesn't have executablePath set", version.ToString());
@@ -88,15 +91,18 @@ namespace AutomationManager.Common.Helpers
                 yield break;
             }
 
-            foreach (var subKeyName in amKey.GetSubKeyNames())
+            using (amKey)
             {
-                Version version = new Version();
-                if (!Version.TryParse(subKeyName, out version))
+                foreach (var subKeyName in amKey.GetSubKeyNames())
                 {
-                    _log.WarnFormat("Subkey {0} found in {1} registry path. Only Version type is allowed", subKeyName, AMRegistryPath);
-                    continue;
+                    Version version = new Version();
+                    if (!Version.TryParse(subKeyName, out version))
+                    {
+                        _log.WarnFormat("Subkey {0} found in {1} registry path. Only Version type is allowed", subKeyName, AMRegistryPath);
+                        continue;
+                    }
+                    yield return version;
                 }
-                yield return version;
             }
         }
     }
