@@ -30,6 +30,7 @@ namespace AutomationManager.Common.Extensions
             {
                 throw new ArgumentNullException(nameof(hexString));
             }
+            hexString = hexString.ToUpperInvariant();
             int len = hexString.Length;
             byte[] bytes = new byte[len / 2];
             for (int i = 0; i < len; i += 2)

@@ -46,7 +46,7 @@ namespace AutomationManager.Common.Extensions
                 return "\"\"";
             }
             str = str.Trim();
-            if (!str.StartsWith("\"") && !str.EndsWith("\""))
+            if (!str.StartsWith("\"") || !str.EndsWith("\""))
             {
                 return "\"" + str + "\"";
             }

@@ -38,7 +38,7 @@ namespace AutomationManager.Common.Utils
         public static string Encrypt(string strPlain)
         {
             
-            return Encrypt(strPlain, Encoding.ASCII);
+            return Encrypt(strPlain, Encoding.UTF8);
         }
 
         public static string DecryptAMAgentStart(string strCipher, Encoding encoding)
@@ -76,7 +76,7 @@ namespace AutomationManager.Common.Utils
 
         public static string Decrypt(string strCipher)
         {            
-            return Decrypt(strCipher, Encoding.ASCII);            
+            return Decrypt(strCipher, Encoding.UTF8);            
         }
 
 
