@@ -134,7 +134,7 @@ namespace AutomationManager.Common.Helpers
                 // and this method maps that case to null.
                 return Process.GetProcessById(pid);
             }
-            catch (System.ArgumentException)
+            catch (ArgumentException)
             {
                 return null;
             }

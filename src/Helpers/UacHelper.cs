@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 using Microsoft.Win32;
 using AutomationManager.Common.Native;
-using NativeConstants = AutomationManager.Common.Native.NativeConstants;
 
 namespace AutomationManager.Common.Helpers
 {
@@ -115,13 +114,13 @@ namespace AutomationManager.Common.Helpers
                 // Allocate a buffer to store the elevation type
                 elevationTypePtr = Marshal.AllocHGlobal(elevationResultSize);
 
-                uint returnLenth;
+                uint returnLength;
                 int success = NativeMethods.GetTokenInformation(
                     tokenHandle,
                     tokenInformationClass,
                     elevationTypePtr,
                     (uint)elevationResultSize,
-                    out returnLenth);
+                    out returnLength);
 
                 if (success == 0)
                 {
@@ -132,10 +131,10 @@ namespace AutomationManager.Common.Helpers
 
                 // Full counts as elevated. Default means no split token (the built-in administrator,
                 // an admin without a split token, or a standard user), so the admin role decides.
-                bool isProcessAdmnin = tokenElevationType == NativeConstants.TokenElevationType.TokenElevationTypeFull ||
+                bool isProcessAdmin = tokenElevationType == NativeConstants.TokenElevationType.TokenElevationTypeFull ||
                                        (tokenElevationType == NativeConstants.TokenElevationType.TokenElevationTypeDefault && IsProcessElevatedForUacDisabled());
 
-                return isProcessAdmnin;
+                return isProcessAdmin;
             }
             finally
             {

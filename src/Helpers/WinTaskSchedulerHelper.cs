@@ -1,9 +1,5 @@
 using AutomationManager.Common.Models;
 
-
-
-using Task = Microsoft.Win32.TaskScheduler.Task;
-
 namespace AutomationManager.Common.Helpers
 {
     public class WinTaskSchedulerHelper

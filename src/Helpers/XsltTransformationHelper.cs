@@ -53,13 +53,13 @@ namespace AutomationManager.Common.Helpers
             {
                 // Fragment conformance lets the output have several top-level nodes or none.
                 // Encoding has no effect because a StringBuilder always receives UTF-16 text.
-                var resultWritter = XmlWriter.Create(result, new XmlWriterSettings { ConformanceLevel = System.Xml.ConformanceLevel.Fragment, OmitXmlDeclaration = false, Encoding = Encoding.UTF8 });
+                var resultWriter = XmlWriter.Create(result, new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment, OmitXmlDeclaration = false, Encoding = Encoding.UTF8 });
                 var parameters = new XsltArgumentList();
                 if (targetVersion != null)
                 {
                     parameters.AddParam("version", string.Empty, targetVersion.ToString());
                 }
-                transformer.Transform(new XPathDocument(xmlReader), parameters, resultWritter, null);
+                transformer.Transform(new XPathDocument(xmlReader), parameters, resultWriter, null);
             }
 
             return result;
