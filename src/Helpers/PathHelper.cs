@@ -24,11 +24,11 @@ namespace AutomationManager.Common.Helpers
 
         public static readonly string AutomationManagerProgramFilesTempAmPath =
             Path.Combine(
-                Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles),
-                "BranoVik Technologies",
-                "Windows Agent",
+                Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles),
+                BranoVikDirectoryName,
+                WindowsAgentDirectoryName,
                 @"Temp\Script",
-                "AutomationManager");
+                AutomationManagerDirectoryName);
 
         public static readonly string AutomationManagerEngineBasePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), BranoVikDirectoryName, AutomationManagerEngineDirectoryName);
         public static readonly string AutomationManagerAgentBasePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), BranoVikDirectoryName, AutomationManagerAgentDirectoryName);

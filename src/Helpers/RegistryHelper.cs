@@ -68,7 +68,7 @@ namespace AutomationManager.Common.Helpers
             }
 
             // ExecutablePath is treated as a directory that must contain AutomationManager.exe.
-            bool isExecutablePathValid = File.Exists(Path.Combine(executablePath, "AutomationManager.exe"));
+            bool isExecutablePathValid = File.Exists(Path.Combine(executablePath, Constants.ExecutableFileName));
             if (!isExecutablePathValid)
             {
                 _log.ErrorFormat("AutomationManager executable is not in specified path: {0} but in registry exists.", executablePath);
