@@ -16,20 +16,13 @@ namespace AutomationManager.Common.Extensions
         /// <returns> Returns the XML root element of the serialized object</returns>
         public static XElement ToXElement<T>(this T obj)
         {
-            using (var memoryStream = new MemoryStream())
+            var xmlSerializer = new DataContractSerializer(typeof(T));
+            XDocument xDoc = new XDocument();
+            using (var xmlWriter = xDoc.CreateWriter())
             {
-
-                using (TextWriter streamWriter = new StreamWriter(memoryStream))
-                {
-                    var xmlSerializer = new DataContractSerializer(typeof(T));
-                    XDocument xDoc = new XDocument();
-                    using (var xmlWriter = xDoc.CreateWriter())
-                    {
-                        xmlSerializer.WriteObject(xmlWriter, obj);
-                    }
-                    return xDoc.Root;
-                }
+                xmlSerializer.WriteObject(xmlWriter, obj);
             }
+            return xDoc.Root;
         }
 
         /// <summary>

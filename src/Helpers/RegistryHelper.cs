@@ -95,7 +95,7 @@ namespace AutomationManager.Common.Helpers
             {
                 foreach (var subKeyName in amKey.GetSubKeyNames())
                 {
-                    Version version = new Version();
+                    Version version;
                     if (!Version.TryParse(subKeyName, out version))
                     {
                         _log.WarnFormat("Subkey {0} found in {1} registry path. Only Version type is allowed", subKeyName, AMRegistryPath);

@@ -20,7 +20,7 @@ namespace AutomationManager.Common.Helpers
             // entry, and the Where removes it, so the result is ["a","b"].
             string[] tags = input.Split(new char[] { separator }, StringSplitOptions.RemoveEmptyEntries);
 
-            return tags.Select(tag => tag.Trim()).Where(tag => !string.IsNullOrEmpty((tag)));
+            return tags.Select(tag => tag.Trim()).Where(tag => !string.IsNullOrEmpty(tag));
         }
 
         /// <summary>

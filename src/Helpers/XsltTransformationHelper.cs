@@ -26,8 +26,7 @@ namespace AutomationManager.Common.Helpers
             var transformedXslt = ApplyTransformation(xsltFileContent, null, transformationXml, null);
             // The first pass turns the XSLT template into a second stylesheet, driven by
             // transformationXml; that generated stylesheet is then applied to amp.
-            var returnValue = ApplyTransformation(transformedXslt.ToString(), null, amp, null);
-            return returnValue;
+            return ApplyTransformation(transformedXslt.ToString(), null, amp, null);
         }
 
 

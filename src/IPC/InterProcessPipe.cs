@@ -81,8 +81,7 @@ namespace AutomationManager.Common.IPC
             {
                 // The default UTF8 encoding replaces invalid bytes instead of throwing, so this
                 // catch may never run.
-                string message = Encoding.UTF8.GetString(bytes);
-                return message;
+                return Encoding.UTF8.GetString(bytes);
             }
             catch (ArgumentException e)
             {

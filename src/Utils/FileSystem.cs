@@ -13,8 +13,7 @@ namespace AutomationManager.Common.Utils
         {
             using (StreamReader streamReader = new StreamReader(filePath))
             {
-                string content = streamReader.ReadToEnd();
-                return content;
+                return streamReader.ReadToEnd();
             }
         }        
     }
