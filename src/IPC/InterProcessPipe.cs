@@ -367,7 +367,7 @@ namespace AutomationManager.Common.IPC
             var data = obj as BlockingThreadParams;
             if (data == null)
             {
-                throw new ArgumentOutOfRangeException("obj", "The dedicated waiter thread must be passed a WaitingThreadParams parameter.");
+                throw new ArgumentOutOfRangeException("obj", "The dedicated waiter thread must be passed a BlockingThreadParams parameter.");
             }
             try
             {
